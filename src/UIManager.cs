@@ -189,7 +189,9 @@ public class UIManager : MonoBehaviour
         // defeat does not carry over.
         GameManager.Instance.timer = 0;
         GameManager.Instance.isVictory = false;
-        GameManager.Instance.IsFight = true;
+        // On the first run the fight, and so its clock, starts with the spawning in
+        // SpawnEnemyCurrentLevel, so victory cannot come before the enemies do.
+        GameManager.Instance.IsFight = PlayerPrefs.GetInt("FirtsPlay") != 0;
         GameManager.Instance.IsPause = false;
         PanelSelectLevel.SetActive(false);
         // On the first run spawning is deferred until the first character is placed, through
@@ -219,6 +221,7 @@ public class UIManager : MonoBehaviour
 
     public void SpawnEnemyCurrentLevel()
     {
+        GameManager.Instance.IsFight = true;
         levelManager.SelectLevel(CurrentLevel);
     }
     IEnumerator CoDelayTimePlayMusic()
