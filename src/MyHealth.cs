@@ -19,6 +19,7 @@ public class MyHealth: BaseHealth {
             // Clamped so the display and stored value never go negative, e.g. 5 health minus 20
             // damage stores 0.
             CurrentHealth = 0;
+            UIManager.Instance.SetTextMyHealth(CurrentHealth);
             GameManager.Instance.IsPause = true;
             GameManager.Instance.IsFight = true;
             GameManager.Instance.IsDefeat = true;
