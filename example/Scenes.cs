@@ -125,7 +125,7 @@ public static class Scenes
         };
         game.levelManager = levels;
         game.MyMaxHealth = 100;
-        game.CoinsBeginLevel = new[] { 10, 10 };
+        game.CoinsBeginLevel = new[] { 10, 12 };
         game.DropRateItem = new int[0];
         spawner.EnemyObjects = new[] { Prefabs["Enemy1"], Prefabs["Enemy2"] };
         spawner.SpawnPosition = new Vector3[LaneY.Length];
