@@ -161,6 +161,9 @@ public class UIManager : MonoBehaviour
         PanelGamePause.SetActive(false);
         Time.timeScale = 1;
         GameManager.Instance.IsPause = false;
+        // Restarts the level, as the retry after victory or defeat does, so its enemy count,
+        // coins, health text and clock start over.
+        OnClickButtonLevel(CurrentLevel + 1);
     }
 
     public void SetTextMyHealth(int _myCurrentHealth)
@@ -185,8 +188,9 @@ public class UIManager : MonoBehaviour
         //Delay Music
         StartCoroutine(CoDelayTimePlayMusic());
            
-        // All match flags and clocks are reset before spawning so the previous level's victory or
-        // defeat does not carry over.
+        // All match flags and clocks are reset, and the spawns still pending from a retried level
+        // stopped, before spawning so the previous level's victory or defeat does not carry over.
+        levelManager.StopAllCoroutines();
         GameManager.Instance.timer = 0;
         GameManager.Instance.isVictory = false;
         // On the first run the fight, and so its clock, starts with the spawning in

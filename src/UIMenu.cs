@@ -35,14 +35,14 @@ public class UIMenu : MonoBehaviour
     {
         Image effectImage = PanelEffectFadeInFadeOut.GetComponent<Image>();
         PanelEffectFadeInFadeOut.SetActive(true);
-        // Six steps 0..5 raise alpha by 0.2 every 0.1 s, so the screen reaches full black after
-        // about 0.6 s.
+        // Six steps 0..5 raise alpha by 0.2 every 0.1 s of real time, so the screen reaches full
+        // black after about 0.6 s even when a previous scene left time paused.
         for (float i = 0; i <= 5; i++)
         {
-            yield return new WaitForSeconds(0.1f);
+            yield return new WaitForSecondsRealtime(0.1f);
             effectImage.color = new Color(0, 0, 0, i / 5);
         }
-        yield return new WaitForSeconds(0.5f);
+        yield return new WaitForSecondsRealtime(0.5f);
         SceneManager.LoadScene("GamePlay");
         // Restores normal time in case a previous scene left it paused.
         Time.timeScale = 1f;

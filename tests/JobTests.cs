@@ -21,6 +21,12 @@ public class JobTests
         Assert.Equal("MainMenu", Scenes.Current);
         Do("wait 0.6");
         Assert.Equal("GamePlay", Scenes.Current);
+        // Time left stopped by an earlier scene neither stalls the fade nor stays stopped.
+        Start("MainMenu");
+        Time.timeScale = 0;
+        Do("call ButtonPlay OnClickButtonPlay", "wait 1.2");
+        Assert.Equal("GamePlay", Scenes.Current);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -248,6 +254,11 @@ public class JobTests
         Assert.Empty(Tagged("Enemy"));
         Assert.Equal(100, GameManager.Instance.MyCurrentHealth);
         Assert.Equal(1f, Time.timeScale);
+        // The level starts over: its texts are reset and only its own four enemies come.
+        Assert.Equal("100", Text("TextMyHealth"));
+        Assert.Equal("12", Text("TextCoinsBuyPirates"));
+        Do("wait 4");
+        Assert.Equal(4, Tagged("Enemy").Length);
         Do("call Base TakeDamage 100", "call UIManager OnClickButtonRetryGame");
         Assert.False(Shown("PanelDefeat"));
         Assert.Equal("100", Text("TextMyHealth"));
