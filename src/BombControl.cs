@@ -21,7 +21,7 @@ public class BombControl : MonoBehaviour {
         {
             // Timeout path: shows the effect but damages nothing.
             AudioManager.Instance.PlayCarabinAudio();
-            GameObject vfxClone = Instantiate(ExposionFX, transform.position, transform.rotation) as GameObject;
+            GameObject vfxClone = Instantiate(ExposionFX, transform.position, transform.rotation);
             Destroy(vfxClone, 1f);
             Destroy(gameObject);
         }
@@ -31,7 +31,7 @@ public class BombControl : MonoBehaviour {
     {
         if (col.gameObject.tag == "Enemy")
         {
-            GameObject vfxClone = Instantiate(ExposionFX, transform.position, transform.rotation) as GameObject;
+            GameObject vfxClone = Instantiate(ExposionFX, transform.position, transform.rotation);
             // Kills the touched enemy outright through Die rather than dealing damage.
             col.gameObject.GetComponent<BaseHealth>().Die();
             AudioManager.Instance.PlayCarabinAudio();

@@ -15,7 +15,7 @@ public class BombController : BulletController
     void SpawnExplosion(Collider2D _col)
     {
         AudioManager.Instance.PlayBombAudio();
-        GameObject vfxClone = Instantiate(ExplosionObj, _col.gameObject.transform.position, transform.rotation) as GameObject;
+        GameObject vfxClone = Instantiate(ExplosionObj, _col.gameObject.transform.position, transform.rotation);
         // The effect object is removed after one second whatever it is doing.
         Destroy(vfxClone, 1f);
     }

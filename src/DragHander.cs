@@ -137,7 +137,7 @@ public class DragHander : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
                 // x comes from the drop point and y from the lane's position, so the character
                 // snaps to the lane's height.
                 Vector3 posPirates = new Vector3(hit.point.x, hit.collider.gameObject.transform.position.y, 0);
-                GameObject arcClone = Instantiate(CharacterObj, posPirates, transform.rotation) as GameObject;
+                Instantiate(CharacterObj, posPirates, transform.rotation);
                 //Fun when spawn Pirates, BackgroundSlider(CountDown) is true
                 timer = 0;
                 // Restarting both counters starts the cooldown overlay and the draining slider

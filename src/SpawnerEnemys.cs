@@ -19,7 +19,7 @@ public class SpawnerEnemys : MonoBehaviour
         yield return new WaitForSeconds(_TimeToStartSpawnThisEnemy);
         // Random.Range with int bounds excludes the upper bound, so every index of SpawnPosition
         // can be picked.
-        GameObject EnemyClone = Instantiate(EnemyObjects[(int)_enemyType], SpawnPosition[Random.Range(0, SpawnPosition.Length)], transform.rotation) as GameObject;
+        Instantiate(EnemyObjects[(int)_enemyType], SpawnPosition[Random.Range(0, SpawnPosition.Length)], transform.rotation);
     }
 
 }

@@ -364,7 +364,7 @@ public class UIManager : MonoBehaviour
         // Fixed world position for the tutorial enemy.
         Vector3 spawnPos = new Vector3(10f, 0.9f, 0);
         PanelTutorial.SetActive(false);
-        GameObject EnemyClone = Instantiate(EnemyTutorial, spawnPos, transform.rotation) as GameObject;
+        Instantiate(EnemyTutorial, spawnPos, transform.rotation);
         PanelTutorial2.SetActive(true);
     }
     public void HideAllToturial()
