@@ -6,7 +6,7 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// One test for each job in shared/JOBS.md, in its order.
+/// One test for each thing the game does, from the menu through the match to its audio.
 /// </summary>
 public class JobTests
 {

@@ -3,7 +3,7 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// The rules the jobs rest on: the first-run branch, failed drops, when victory may come and what it pays.
+/// The rules the game rests on: the first-run branch, failed drops, when victory may come and what it pays.
 /// </summary>
 public class RuleTests
 {
